@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarCameraScript : MonoBehaviour {
+	public Transform car;
+	public GameObject carObj;
+}
