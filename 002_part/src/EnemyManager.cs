@@ -31,6 +31,7 @@ public class EnemyManager : MonoBehaviour {
 	}
 	
 	public void playEnemyShootingClip(bool isHelicopter){
+		AudioSource.PlayClipAtPoint(isHelicopter ? enemyMissileClip : enemyShootingClip, transform.position);
 	}
 	
 
