@@ -71,6 +71,8 @@ public class Gun : MonoBehaviour {
 		}
 
 		gManager.shootRayCastToEnemy();
+		isBulletShot=true;
+		StartCoroutine(gunCoolDown(fireRate));
 		// For tanks fireParticles may be left from an earlier shot or null; the removal runs
 		// either way.
 		StartCoroutine(removeParticle(fireParticles));
