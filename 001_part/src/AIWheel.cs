@@ -14,7 +14,7 @@ public class AIWheel
 	/// </summary>
 	public  int lastSkidmark = -1;
 	public  Vector3 lastEmitPosition = Vector3.zero;
-	public  float lastEmitTime = Time.time;
+	public  float lastEmitTime = 0f;
 	public  Vector3 wheelVelo = Vector3.zero;
 	public  Vector3 groundSpeed = Vector3.zero;
 	

@@ -64,10 +64,9 @@ public class Gun : MonoBehaviour {
 			
 			GameObject tempVar = (GameObject)Instantiate(catridge);
 			tempVar.transform.parent = transform;
-			// Uses the gun's own local position as offset within itself, so the cartridge appears
-			// one unit above that point.
-			tempVar.transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y+1,transform.localPosition.z);
-			tempVar.transform.localRotation = transform.localRotation;
+			// The cartridge appears one unit above the gun, turned as the gun is.
+			tempVar.transform.localPosition = new Vector3(0,1,0);
+			tempVar.transform.rotation = transform.rotation;
 		}
 
 		gManager.shootRayCastToEnemy();
