@@ -195,9 +195,9 @@ public class Enemy : MonoBehaviour {
 	private void drawRaycast(){
 		
 		 float distance = 50;
-		 Vector3 rayStaringPoint= new Vector3(transform.position.x,transform.position.y+1,transform.position.z);
-		 Ray ray = new Ray(rayStaringPoint,transform.TransformDirection(Vector3.forward )* distance);
-		 Debug.DrawRay(rayStaringPoint, transform.TransformDirection(Vector3.forward) * distance);
+		 Vector3 rayStartingPoint= new Vector3(transform.position.x,transform.position.y+1,transform.position.z);
+		 Ray ray = new Ray(rayStartingPoint,transform.TransformDirection(Vector3.forward )* distance);
+		 Debug.DrawRay(rayStartingPoint, transform.TransformDirection(Vector3.forward) * distance);
 		
 		RaycastHit hit;
 	if (Physics.Raycast(ray, out hit, distance)) {

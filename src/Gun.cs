@@ -62,11 +62,11 @@ public class Gun : MonoBehaviour {
 			fireParticles.transform.position = muzzlePosition.position;
 			fireParticles.transform.rotation = muzzlePosition.rotation;			
 			
-			GameObject tempVar = (GameObject)Instantiate(catridge);
-			tempVar.transform.parent = transform;
+			GameObject cartridge = (GameObject)Instantiate(catridge);
+			cartridge.transform.parent = transform;
 			// The cartridge appears one unit above the gun, turned as the gun is.
-			tempVar.transform.localPosition = new Vector3(0,1,0);
-			tempVar.transform.rotation = transform.rotation;
+			cartridge.transform.localPosition = new Vector3(0,1,0);
+			cartridge.transform.rotation = transform.rotation;
 		}
 
 		gManager.shootRayCastToEnemy();

@@ -49,9 +49,9 @@ public class GunsManager : MonoBehaviour {
 		}else{
 			// Resets zoom to 60 degrees and returns the lever to zero height.
 			crossHairCamera.fieldOfView = 60;
-			Vector3 tempVar=zoomLever.transform.localPosition;
-			tempVar.y=0;
-			zoomLever.transform.localPosition=tempVar;
+			Vector3 leverPosition=zoomLever.transform.localPosition;
+			leverPosition.y=0;
+			zoomLever.transform.localPosition=leverPosition;
 			isScopeEnable=false;
 			crossHair.SetActive(true);
 			scope.SetActive(false);

@@ -45,7 +45,7 @@ public class countDowno : MonoBehaviour {
 		if(AiCar1==null)Debug.Log("aicar1 is null");
 		var playerDrivingscript = car.GetComponent(typeof(Car)) as Car;
 		
-		var nitroScrpt = car.GetComponent(typeof(NitroScript)) as NitroScript;
+		var nitroScript = car.GetComponent(typeof(NitroScript)) as NitroScript;
 		
 		var AIDrivingscript  = AiCar1.GetComponent(typeof(AICarScript)) as AICarScript;
 		var AIDrivingscript2  = AiCar2.GetComponent(typeof(AICarScript)) as AICarScript;
@@ -53,7 +53,7 @@ public class countDowno : MonoBehaviour {
 
 		// The player's car and nitro stay off for the whole countdown so nothing moves before
 		// release.
-		nitroScrpt.enabled = false;
+		nitroScript.enabled = false;
 		
 		//car positions
 	    CarPositionsLbl.SetActive(false);
@@ -81,7 +81,7 @@ public class countDowno : MonoBehaviour {
 		AIDrivingscript.enabled = true;
 		AIDrivingscript2.enabled = true;
 		AIDrivingscript4.enabled = true;
-		nitroScrpt.enabled = true;
+		nitroScript.enabled = true;
 		
 		GameObject.FindGameObjectWithTag("scamera").SetActive(false);
 		
