@@ -50,8 +50,6 @@ public class Enemy : MonoBehaviour {
 		
 		if(!isObstacles && externalGun){
 			externalGun.transform.LookAt(player.transform);
-		}else{
-			
 		}
 
 
@@ -103,8 +101,7 @@ public class Enemy : MonoBehaviour {
 		spawnBullet.transform.parent = transform;
 		// Spawns 5 units above the muzzle marker in this enemy's local space, e.g. marker at
 		// (0,1,2) gives (0,6,2).
-		Vector3 tempVar = new Vector3(bullet.transform.localPosition.x,bullet.transform.localPosition.y+5f,bullet.transform.localPosition.z);
-		spawnBullet.transform.localPosition = tempVar;
+		spawnBullet.transform.localPosition = new Vector3(bullet.transform.localPosition.x,bullet.transform.localPosition.y+5f,bullet.transform.localPosition.z);
 		spawnBullet.transform.LookAt(player.transform.position);
 	}
 
@@ -153,7 +150,7 @@ public class Enemy : MonoBehaviour {
 					{
 						startAnimation();
 					}else{
- 			    		GameObject bigExplode=Instantiate(enemyManager.bigExplosionParticles,transform.position,transform.rotation) as GameObject;
+						Instantiate(enemyManager.bigExplosionParticles,transform.position,transform.rotation);
 						gameObject.SetActive(false);
 					}
 				}
@@ -187,7 +184,7 @@ public class Enemy : MonoBehaviour {
 		
 		disableAllScripts();
 		// Requires at least two children; the explosion follows the second one.
-		explosion.transform.parent = transform.GetChild(1).gameObject.transform;
+		explosion.transform.parent = transform.GetChild(1);
 		// Freezes physics so the wreck stays where it was hit.
 		gameObject.rigidbody.isKinematic=true;
 	}

@@ -29,7 +29,7 @@ public class countDowno : MonoBehaviour {
 		Debug.Log("Prefabs/PlayerCar" + carId );
 		GameObject tempCarPref = Resources.Load("Prefabs/PlayerCar" + carId ) as GameObject;
 		GameObject newCar = Instantiate(tempCarPref,tempCarPref.transform.position,tempCarPref.transform.rotation) as GameObject;
-		GameObject playerBodyObj = GameObject.FindGameObjectWithTag("playerBody") as GameObject;
+		GameObject playerBodyObj = GameObject.FindGameObjectWithTag("playerBody");
 		car = newCar;
 	}
 	/// <summary>
