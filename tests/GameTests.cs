@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 // One class, so the tests run one at a time: the engine stand-in's scene is static.
-public class JobTests {
+public class GameTests {
 	readonly StringWriter log = new StringWriter();
 
-	public JobTests() {
+	public GameTests() {
 		Engine.Clear();
 		Console.SetOut(log);
 	}
