@@ -9,7 +9,7 @@ public class countDowno : MonoBehaviour {
 	private bool onOff;
 	private GameObject car;
 	private GamePLayUI  gplayUIScript;
-	private CarCamera carCameraScript ;
+	private CarCamera carCamera ;
 	private GameObject CarCameraObj ;
 	public GameObject CarPositionsLbl;
 	private Color32[] CAR_COLORS_VALUE = new Color32[]{new Color32(136,136,136,2),new Color32(125,0,0,1),new Color32(49,21,1,1),new Color32(13,0,109,1),new Color32(49,1,0,19),new Color32(216,168,0,1),new Color32(61,61,61,1)};
@@ -93,10 +93,10 @@ public class countDowno : MonoBehaviour {
 
 		CarPositionsLbl.SetActive(true);
 		
-		if(carCameraScript != null)
+		if(carCamera != null)
 		{
 			GameObject PlayCarCOM = GameObject.Find("CenterOfMass");
-			carCameraScript.target = PlayCarCOM.transform ;
+			carCamera.target = PlayCarCOM.transform ;
 			
 		}
 		// Every behaviour on these opponents is switched on after the countdown, not just their
